@@ -86,16 +86,20 @@ namespace GarneTo
                     // A null resolver keeps Load from fetching any external DTD or entity that the
                     // XML refers to.
                     doc.XmlResolver = null;
-                    // ロード
-                    doc.Load(stream);
+                    // ロード（読み終えたらストリームを閉じる）
+                    using (stream)
+                    {
+                        doc.Load(stream);
+                    }
 
                     XmlNode root = doc.DocumentElement;
                     if (root != null)
                     {
                         for (int i = 0; i < root.ChildNodes.Count; i++)
                         {
-                            // IDとマッチした属性を探す
-                            if (root.ChildNodes[i].Attributes[XML_ATTR_ID] != null &&
+                            // IDとマッチした属性を探す（コメントなど属性のないノードは飛ばす）
+                            if (root.ChildNodes[i].Attributes != null &&
+                                root.ChildNodes[i].Attributes[XML_ATTR_ID] != null &&
                                 root.ChildNodes[i].Attributes[XML_ATTR_ID].Value == sMsgID)
                             {
                                 // A matching id without a text attribute gives an empty string,
@@ -141,8 +145,11 @@ namespace GarneTo
                     // A null resolver keeps Load from fetching any external DTD or entity that the
                     // XML refers to.
                     doc.XmlResolver = null;
-                    // ロード
-                    doc.Load(stream);
+                    // ロード（読み終えたらストリームを閉じる）
+                    using (stream)
+                    {
+                        doc.Load(stream);
+                    }
 
                     XmlNode root = doc.DocumentElement;
                     if (root != null)
@@ -152,8 +159,9 @@ namespace GarneTo
                         // replaced, a second call no longer finds that node.
                         for (int i = 0; i < root.ChildNodes.Count; i++)
                         {
-                            // フォーム名がマッチした属性を探す
-                            if (root.ChildNodes[i].Attributes[XML_ATTR_NAME].Value == theForm.Text)
+                            // フォーム名がマッチした属性を探す（コメントなど属性のないノードは飛ばす）
+                            if (root.ChildNodes[i].Attributes != null &&
+                                root.ChildNodes[i].Attributes[XML_ATTR_NAME].Value == theForm.Text)
                             {
                                 // テキストを変更
                                 theForm.Text = root.ChildNodes[i].Attributes[XML_ATTR_TEXT].Value;
@@ -185,6 +193,11 @@ namespace GarneTo
             {
                 // コントロールノード
                 XmlNode ctrlNode = FormNode.ChildNodes[i];
+                // コメントなど属性のないノードは飛ばす
+                if (ctrlNode.Attributes == null)
+                {
+                    continue;
+                }
 
                 // コントロールとマッチした属性を探す
                 Control[] ctrls = theControl.Controls.Find(ctrlNode.Attributes[XML_ATTR_NAME].Value, true);
