@@ -86,7 +86,7 @@ namespace GarneTo
                     // A null resolver keeps Load from fetching any external DTD or entity that the
                     // XML refers to.
                     doc.XmlResolver = null;
-                    // ロード（読み終えたらストリームを閉じる）
+                    // ロード
                     using (stream)
                     {
                         doc.Load(stream);
@@ -97,7 +97,7 @@ namespace GarneTo
                     {
                         for (int i = 0; i < root.ChildNodes.Count; i++)
                         {
-                            // IDとマッチした属性を探す（コメントなど属性のないノードは飛ばす）
+                            // IDとマッチした属性を探す
                             if (root.ChildNodes[i].Attributes != null &&
                                 root.ChildNodes[i].Attributes[XML_ATTR_ID] != null &&
                                 root.ChildNodes[i].Attributes[XML_ATTR_ID].Value == sMsgID)
@@ -145,7 +145,7 @@ namespace GarneTo
                     // A null resolver keeps Load from fetching any external DTD or entity that the
                     // XML refers to.
                     doc.XmlResolver = null;
-                    // ロード（読み終えたらストリームを閉じる）
+                    // ロード
                     using (stream)
                     {
                         doc.Load(stream);
@@ -159,7 +159,7 @@ namespace GarneTo
                         // replaced, a second call no longer finds that node.
                         for (int i = 0; i < root.ChildNodes.Count; i++)
                         {
-                            // フォーム名がマッチした属性を探す（コメントなど属性のないノードは飛ばす）
+                            // フォーム名がマッチした属性を探す
                             if (root.ChildNodes[i].Attributes != null &&
                                 root.ChildNodes[i].Attributes[XML_ATTR_NAME].Value == theForm.Text)
                             {
