@@ -43,16 +43,16 @@ namespace GarneTo
             try
             {
                 // 型の完全名を取得
-                string sAssembly = this.GetType().FullName;
+                string sManifestName = this.GetType().FullName;
                 // The resource name replaces this type's short name in its full name, so
                 // "GarneTo.RcManager" with "Languages.Japan.MsgResource.xml" becomes
                 // "GarneTo.Languages.Japan.MsgResource.xml". The files must be embedded under
                 // that exact name.
                 Assembly asmb = Assembly.GetAssembly(this.GetType());
                 // アセンブリのリソース名を生成
-                sAssembly = sAssembly.Replace(this.GetType().Name, sResourceName);
+                sManifestName = sManifestName.Replace(this.GetType().Name, sResourceName);
                 // 指定ファイルを開く。
-                stream = asmb.GetManifestResourceStream(sAssembly);
+                stream = asmb.GetManifestResourceStream(sManifestName);
             }
             catch
             {
